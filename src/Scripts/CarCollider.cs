@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarCollider : MonoBehaviour 
+{
+    public Car car;
+}
