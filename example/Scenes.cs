@@ -21,9 +21,4 @@ public static partial class Scenes
         RegisterMenu();
         RegisterRace();
     }
-
-    public static void Menu()
-    {
-        new GameObject("MenuControl").AddComponent<MenuControl>();
-    }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
             if (!obj) return;
             obj.destroyed = true;
             GameObject go = obj as GameObject;
-            if (go != null)
+            if ((object)go != null)
             {
                 foreach (Transform child in go.transform.children.ToArray()) Destroy(child.gameObject);
                 foreach (Component c in go.components.ToArray()) Destroy(c);
@@ -30,7 +30,7 @@ namespace UnityEngine
                 GameObject.all.Remove(go);
             }
             Component comp = obj as Component;
-            if (comp != null)
+            if ((object)comp != null)
             {
                 comp.gameObject.components.Remove(comp);
                 if (comp is MonoBehaviour) ((MonoBehaviour)comp).Send("OnDestroy");

@@ -1,0 +1,13 @@
+public enum PaneType
+{
+    Main,
+    Garage,
+    CarDetails,
+    Achievements,
+    ChooseChapter,
+    ChooseGameMode,
+    ChooseMap,
+    MapRewards,
+    Shop,
+    Options
+}
