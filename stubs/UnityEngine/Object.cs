@@ -88,7 +88,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public void SetActive(bool value) { active = value; }
+        public void SetActive(bool value)
+        {
+            active = value;
+            if (activeInHierarchy) foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) mb.Awaken();
+        }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -99,7 +103,7 @@ namespace UnityEngine
             c.name = name;
             components.Add(c);
             if (c is MonoBehaviour) Inspector.Fill(c);
-            if (c is MonoBehaviour) ((MonoBehaviour)c).Send("Awake");
+            if (c is MonoBehaviour && activeInHierarchy) ((MonoBehaviour)c).Awaken();
             return c;
         }
 
@@ -149,7 +153,13 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool started;
+        internal bool started, awoken;
+
+        // Awake runs once, when the component's object is first active (a component added to an inactive object waits).
+        internal void Awaken()
+        {
+            if (!awoken) { awoken = true; Send("Awake"); }
+        }
 
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 

@@ -11,7 +11,10 @@ public class EscapeButtonHandler : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			if (MenuControl.instance)
+			UIControl ui = FindObjectOfType<UIControl>();
+			if (ui)
+				ui.EscapeAction();
+			else if (MenuControl.instance)
 				MenuControl.instance.GoBack();
 		}
 	}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EliminationCountdownDisplay : MonoBehaviour
+{
+	public void Init()
+	{
+		gameObject.SetActive(false);
+	}
+}

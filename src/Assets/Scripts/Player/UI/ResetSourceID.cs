@@ -1,0 +1,1 @@
+public enum ResetSourceID { Track, Watcher }

@@ -1,0 +1,6 @@
+public class RacePlayerData
+{
+    public int point;
+    public int lap;
+    public float progress;
+}
