@@ -7,7 +7,7 @@ namespace MoPubLib
 {
     public class iTween : MonoBehaviour
     {
-        public enum EaseType { linear, easeInCubic, easeOutBack, easeInBack, easeInQuint }
+        public enum EaseType { easeInCubic, easeOutBack, easeInBack, easeInQuint }
 
         float time, elapsed;
         Action<float> step;

@@ -102,7 +102,6 @@ public class MenuTests : World
     [Fact]
     public void UnderpoweredCarOffersTuningOrAnotherCarOrPlayAnyway()
     {
-        Engine.scenes.TryAdd("Race", () => { });
         Menu.MapPicked(Mode(0).maps[1]);
         Engine.Run(1);
         Tap("CarDetailsPane", "PlayAction");

@@ -195,7 +195,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.timers.RemoveAll(t => t.target == this); }
         public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.target == this && t.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.timers.Any(t => t.target == this && t.method == methodName); }
     }
 
     // What a scene or prefab would set in the inspector: blank placeholders for null Component/GameObject fields.
