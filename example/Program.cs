@@ -17,6 +17,7 @@ public static class Program
             try { Console.Write(Execute(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
         }
+        Engine.SendToAll("OnApplicationQuit");
     }
 
     public static string Execute(string[] w)
@@ -30,10 +31,17 @@ public static class Program
             case "touch": Input.touches = new[] { new Touch { phase = Enum.Parse<TouchPhase>(w[1], true), position = new Vector2(float.Parse(w[2]), float.Parse(w[3])) } }; break;
             case "click": GUI.clicked = string.Join(" ", w.Skip(1)); break;
             case "wait": Engine.Run(float.Parse(w[1])); return "";
-            case "pause": Engine.SendToAll("OnApplicationPause", true); break;
-            case "resume": Engine.SendToAll("OnApplicationPause", false); break;
+            case "pause": Engine.SendToAll("OnApplicationPause", true); Engine.SendToAll("OnApplicationFocus", false); break;
+            case "resume": Engine.SendToAll("OnApplicationPause", false); Engine.SendToAll("OnApplicationFocus", true); break;
+            case "hit":
+            case "trigger":
+                string[] pair = string.Join(" ", w.Skip(2)).Split(" with ");
+                Collider with = Find(pair[1]).GetComponentsInChildren<Collider>().First(c => !c.isTrigger);
+                if (w[0] == "hit") Find(pair[0]).SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, 0, -float.Parse(w[1])), collider = with, contacts = new[] { new ContactPoint { normal = Vector3.forward } } });
+                else Find(pair[0]).SendMessage(w[1] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", with);
+                break;
             case "show": return Show();
-            case "help": return "tap <object> <Message> | key <KeyCode> down|up | axis <name> <value> | touch began|moved|ended <x> <y> | click <label> | wait <seconds> | pause | resume | show\n";
+            case "help": return "tap <object> <Message> | key <KeyCode> down|up | axis <name> <value> | touch began|moved|ended <x> <y> | click <label> | hit <speed> <car> with <car or Wall> | trigger enter|exit <car> with <car> | wait <seconds> | pause | resume | show\n";
             default: return "unknown: " + w[0] + "\n";
         }
         Engine.Frame(0.02f);

@@ -32,6 +32,8 @@ public static partial class Scenes
         road.gameObject.layer = 8;
         road.center = new Vector3(50, -0.5f, 100);
         road.size = new Vector3(160, 1, 260);
+        BoxCollider wall = Part(null, "Wall", new Vector3(-31, 1, 100)).AddComponent<BoxCollider>();
+        wall.size = new Vector3(1, 2, 260);
 
         UIControl ui = new GameObject("UIControl").AddComponent<UIControl>();
         ui.pauseWindow.AddComponent<TextMesh>().text = "PAUSED";
@@ -79,7 +81,7 @@ public static partial class Scenes
         collider.AddComponent<MeshCollider>();
         collider.AddComponent<CarCollider>();
         CarSounds sounds = Part(car.transform, "Sounds", Vector3.zero).AddComponent<CarSounds>();
-        sounds.nitroSource.idle.Looping = true;
+        foreach (CarSoundSource loop in new[] { sounds.engineSource, sounds.engineIdleSource, sounds.skidSource, sounds.nitroSource.idle }) loop.Looping = true;
         GameObject shadow = Part(car.transform, "Shadow", Vector3.zero);
         shadow.AddComponent<Projector>();
         shadow.AddComponent<CarShadow>().SetForCar(car.transform);

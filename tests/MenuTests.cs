@@ -40,6 +40,8 @@ public class MenuTests : World
     [Fact]
     public void GarageShowsEachCarAndOpensItsDetails()
     {
+        Tap("MainPane", "SpecialPackAction");
+        Tap("CarDetailsPane", "Back");
         Tap("MainPane", "ShowGarageAction");
         Assert.Equal(3, Menu.garagePane.scrollList.transform.childCount);
         Shown("Coupe/stateDisplay: Locked: level 1");
@@ -50,6 +52,7 @@ public class MenuTests : World
         Tap("scrollList/Hatch", "TapAction");
         Shown("carNameDisplay: Hatchback");
         Assert.False(Details.buttons.playButton.activeSelf);
+        Assert.True(Details.bottomBar.activeSelf);
     }
 
     [Fact]
@@ -106,11 +109,17 @@ public class MenuTests : World
         Engine.Run(1);
         Tap("CarDetailsPane", "PlayAction");
         Shown("insufficientPowerButtonDisplay: Tuning");
+        Tap("CarDetailsPane", "Back");
+        Assert.False(Details.insufficientPowerWindow.IsActive());
+        Tap("CarDetailsPane", "PlayAction");
         Tap("CarDetailsPane", "InsufficientPowerConfirm");
         Tap("upgradeWindow", "UpgradeMaxSpeedAction");
         Shown("maxSpeedDisplay: Max speed lv 2: upgrade for 200 gold");
+        float accel = Details.accelerationBar.fill.localScale.x;
+        Tap("upgradeWindow", "UpgradeAccelerationAction");
         Tap("upgradeWindow", "CloseAction");
         Shown("maxSpeedBar/valueDisplay: 130");
+        Assert.True(accel < Details.accelerationBar.fill.localScale.x && accel < 1);
         Menu.MapPicked(Mode(1).maps[0]);
         Tap("CarDetailsPane", "PlayAction");
         Shown("insufficientPowerButtonDisplay: Buy");

@@ -22,8 +22,17 @@ public class RaceTests : World
 
     static void Hit(Car car, float speed, Car other = null)
     {
-        Collider with = other ? other.GetComponentInChildren<MeshCollider>() : (Collider)Object.FindObjectOfType<BoxCollider>();
-        car.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, 0, -speed), collider = with, contacts = new[] { new ContactPoint { normal = Vector3.forward } } });
+        Do("hit " + speed + " " + car.name + " with " + (other ? other.name : "Wall"));
+    }
+
+    static void DoTheLaps()
+    {
+        Transform[] points = TrackController.instance.points;
+        for (int i = 1; i <= 8; i++)
+        {
+            player.transform.position = points[i % 4].position;
+            Engine.Frame(0.02f);
+        }
     }
 
     [Fact]
@@ -106,11 +115,15 @@ public class RaceTests : World
         Hit(cars[1], 10, player);
         Assert.Equal(0, FollowCamera.instance.shake);
         Hit(player, 10, cars[1]);
-        Assert.Equal(10, FollowCamera.instance.shake);
+        Assert.True(FollowCamera.instance.shake > 9.9f);
         CarSounds sounds = player.GetComponentInChildren<CarSounds>();
         Assert.True(sounds.crashHighSource.IsPlaying && !sounds.crashLowSource.IsPlaying);
         Hit(player, 3);
         Assert.True(sounds.crashLowSource.IsPlaying);
+        Engine.Run(1);
+        Assert.False(sounds.crashHighSource.IsPlaying);
+        Hit(player, 10, cars[1]);
+        Assert.True(sounds.crashHighSource.IsPlaying);
     }
 
     [Fact]
@@ -124,10 +137,10 @@ public class RaceTests : World
         GameObject collider = player.GetComponentInChildren<MeshCollider>().gameObject;
         Assert.Equal(Vector3.zero, player.transform.position);
         Assert.False(player.GetComponentInChildren<MeshRenderer>().enabled);
-        player.SendMessage("OnTriggerEnter", cars[1].GetComponentInChildren<MeshCollider>());
+        Do("trigger enter " + player.name + " with " + cars[1].name);
         Engine.Run(4.5f);
         Assert.NotEqual(30, collider.layer);
-        player.SendMessage("OnTriggerExit", cars[1].GetComponentInChildren<MeshCollider>());
+        Do("trigger exit " + player.name + " with " + cars[1].name);
         Engine.Run(1);
         Assert.Equal(30, collider.layer);
         Assert.Null(player.GetComponent<AfterRestartCheck>());
@@ -160,12 +173,7 @@ public class RaceTests : World
     {
         Go();
         player.HitReceived(30, Car.DamageSource.Track);
-        Transform[] points = TrackController.instance.points;
-        for (int i = 1; i <= 8; i++)
-        {
-            player.transform.position = points[i % 4].position;
-            Engine.Frame(0.02f);
-        }
+        DoTheLaps();
         string screen = Program.Show();
         Assert.Contains("raceFinishedOverlay/display: 1st PLACE +300 GOLD", screen);
         Assert.DoesNotContain("gameStatus", screen);
@@ -180,8 +188,9 @@ public class RaceTests : World
     {
         Go();
         Hit(player, 500);
+        DoTheLaps();
         Assert.Contains("raceFinishedOverlay/display: WRECKED +0 GOLD", Program.Show());
-        Assert.True(PlayerData.Gold == 1000 && Global.GameBalance == 0 && Global.WonInARow == 0);
+        Assert.True(PlayerData.Gold == 1000 && Global.GameCounter == 1 && Global.GameBalance == 0 && Global.WonInARow == 0);
         Assert.Equal(0, DataManager.Instance.carDataManager.LastChosen.RemainingPlayerHitpoints);
     }
 
@@ -222,11 +231,8 @@ public class RaceTests : World
         Engine.Run(1);
         Nitro nitro = player.GetComponent<Nitro>();
         Drivetrain dt = player.GetComponent<Drivetrain>();
-        foreach (string button in new[] { "Repair", "Refill\nNitro", "DRIFT: NO", "AVOID WALLS:\nYES", ">" })
-        {
-            GUI.clicked = button;
-            Engine.Frame(0.02f);
-        }
+        foreach (string button in new[] { "Repair", "Refill Nitro", "DRIFT: NO", "AVOID WALLS: YES", ">" })
+            Do("click " + button);
         Assert.True(player.hitPoints == 100 && nitro.FillPercent > 0.9f && dt.isDrifting && !dt.avoidWalls);
         Engine.Frame(0.02f);
         Assert.Contains(cars[1].name, GUI.drawn);

@@ -11,6 +11,7 @@ public class GameController : MonoBehaviour
     public Transform startPoints;
     public Car[] cars;
     public bool isPaused;
+    bool finished;
     UIControl ui;
     CarData carData;
     MapData map;
@@ -101,6 +102,8 @@ public class GameController : MonoBehaviour
 
     public void Finish (bool wrecked)
     {
+        if (finished) return;
+        finished = true;
         Car player = cars[0];
         int position = TrackController.instance.GetRacerPosition(0);
         int reward = wrecked || position >= map.rewards.Length ? 0 : map.rewards[position];

@@ -151,10 +151,12 @@ namespace UnityEngine
         public float pitch = 1;
         public bool loop;
         public AudioClip clip = new AudioClip();
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
+        bool playing;
+        float started;
+        public bool isPlaying { get { return playing && (loop || Time.time - started < clip.length); } }
+        public void Play() { playing = true; started = Time.time; }
+        public void Pause() { playing = false; }
+        public void Stop() { playing = false; }
     }
 
     public class TextMesh : Component

@@ -32,14 +32,17 @@ namespace UnityEngine
                 if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
                 rb.transform.position += rb.velocity * Time.deltaTime;
             }
-            GUI.drawn.Clear();
-            foreach (string message in new[] { "Update", "OnGUI" })
+            // A click is handled by an OnGUI pass of its own before the one that draws, as Unity's mouse event and repaint.
+            foreach (string message in GUI.clicked == null ? new[] { "Update", "OnGUI" } : new[] { "Update", "OnGUI", "OnGUI" })
+            {
+                GUI.drawn.Clear();
                 foreach (MonoBehaviour mb in Components<MonoBehaviour>())
                 {
                     if (!mb || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
                     if (!mb.started) { mb.started = true; mb.Send("Start"); }
                     mb.Send(message);
                 }
+            }
             Input.touches = new Touch[0];
             GUI.clicked = null;
         }
@@ -129,7 +132,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             drawn.Add("[" + text + "]");
-            if (clicked != text) return false;
+            if (clicked != text && clicked != text.Replace("\n", " ")) return false;
             clicked = null;
             return true;
         }

@@ -463,7 +463,7 @@ public class CarDetailsPane : Pane
 
     public override bool CanHide()
     {
-        return !(upgradeWindow.IsActive() || isInShowcaseMode || isInTransition);
+        return !(insufficientPowerWindow.IsActive() || upgradeWindow.IsActive() || isInShowcaseMode || isInTransition);
     }
 
     public override void PrepareToHide()

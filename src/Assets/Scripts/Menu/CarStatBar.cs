@@ -12,7 +12,7 @@ public class CarStatBar : MonoBehaviour
 
     public void SetForActual(CarStatData stat, float actual)
     {
-        fill.localScale = new Vector3(actual / stat.max, 1, 1);
+        fill.localScale = new Vector3(Mathf.Min(actual, stat.max) / Mathf.Max(actual, stat.max), 1, 1);
         valueDisplay.text = actual.ToString("0.#");
     }
 }

@@ -32,6 +32,7 @@ public class GarageCarDisplay : MonoBehaviour
 
     void TapAction()
     {
+        MenuControl.instance.carDetailsPane.ClearPromo();
         MenuControl.instance.carDetailsPane.LoadCarDetails(carData, CarDetailFlow.Garage);
         MenuControl.instance.ShowPane(PaneType.CarDetails, true);
     }
