@@ -99,16 +99,21 @@ public class StorageTests : World
     {
         SwipeControl swipe = new GameObject("Swipe").AddComponent<SwipeControl>();
         Do("touch began 100 100");
-        Do("touch moved 100 150");
+        Do("touch moved 100 250");
         Assert.True(swipe.brake);
         Assert.False(swipe.nitro);
-        Do("touch ended 100 150");
+        Do("touch ended 100 250");
         Assert.False(swipe.brake);
 
-        Do("touch began 100 100");
-        Do("touch moved 100 60");
+        Do("touch began 100 300");
+        Do("touch moved 100 100");
         Assert.True(swipe.nitro);
-        Do("touch ended 100 60");
+        Do("touch ended 100 100");
         Assert.False(swipe.nitro);
+
+        Do("touch began 100 300");
+        Do("touch moved 100 290");
+        Do("touch moved 100 310");
+        Assert.False(swipe.brake || swipe.nitro);
     }
 }

@@ -177,8 +177,8 @@ public class Car : MonoBehaviour
 
     public void Stop ()
     {
-        rigidbody.isKinematic = true;
         savedVelocity = rigidbody.velocity;
+        rigidbody.isKinematic = true;
         dt.enabled = false;
     }
 }

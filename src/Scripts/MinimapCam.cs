@@ -14,6 +14,7 @@ public class MinimapCam : MonoBehaviour
     void Awake ()
     {
         instance = this;
+        transform.eulerAngles = new Vector3(90, 0, 0);
     }
 
     public void SetTarget (Transform target)

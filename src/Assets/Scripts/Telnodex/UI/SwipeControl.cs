@@ -12,7 +12,7 @@ public class SwipeControl : MultiTouchable
 	
 	private void Awake()
 	{
-		coordFactor = 1/Screen.height;
+		coordFactor = Screen.height;
 	}
 	
 	private void Start()
@@ -36,7 +36,7 @@ public class SwipeControl : MultiTouchable
 			float coord = (position.y - initCoord)/coordFactor;
 			
 			if (coord>treshold) brake = true;
-			else if (coord<treshold) nitro = true;
+			else if (coord<-treshold) nitro = true;
 		}
 	}
 
