@@ -97,7 +97,7 @@ public class Car : MonoBehaviour
 
     public void HealPerc (float percentage)
     {
-        hitPoints += (int)(percentage * (float)maxHitPoints);
+        hitPoints += (int)(percentage * maxHitPoints);
         if (hitPoints > maxHitPoints) hitPoints = maxHitPoints;
     }
     

@@ -81,7 +81,7 @@ public class CarDebug : MonoBehaviour
             SetFor(currentCarIndex);
         }
 
-        float y = (10);
+        float y = 10;
         for (int i=0; i<cars.Length;i++)
         {
             if(cars[i].GetComponent<AfterRestartCheck>() != null)

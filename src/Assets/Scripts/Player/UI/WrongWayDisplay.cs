@@ -13,7 +13,7 @@ public class WrongWayDisplay : MonoBehaviour
 	private void Tick ()
 	{
 		Color c = display.color;
-		c.a = (even == true) ? 0.5f : 1f;
+		c.a = even ? 0.5f : 1f;
 		even = !even;
 		display.color = c;
 	}
