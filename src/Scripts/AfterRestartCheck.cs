@@ -139,13 +139,6 @@ public class AfterRestartCheck : MonoBehaviour
             meshes[i].enabled = false;
         }
         if (projector != null) projector.enabled = false;
-        if (!stop)
-        {
-            Invoke("PulseOn", 0.5f);
-        }
-        else
-        {
-            Invoke("PulseOn", 0.5f);
-        }
+        Invoke("PulseOn", 0.5f);
     }
 }

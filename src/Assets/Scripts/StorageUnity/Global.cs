@@ -71,9 +71,6 @@ public static class Global
 	        sessionIncremented = true;
 	        
         }
-        else
-        {
-        }
 
         return session;
     }

@@ -111,16 +111,12 @@ public static class Notifications
 	
 	private static DateTime NearestDay(DayOfWeek dayOfWeek, int hour)
 	{
-		DateTime result;
-		
 		DateTime now = DateTime.Now;
 		int daysToAdd = (((int)dayOfWeek - (int)now.DayOfWeek) + 7) % 7;
 		
-		DateTime tmp = now.AddDays(daysToAdd);
+		DateTime day = now.AddDays(daysToAdd);
 		
-		result = new DateTime(tmp.Year, tmp.Month, tmp.Day, hour, 0, 0, 0, tmp.Kind);
-		
-		return result;
+		return new DateTime(day.Year, day.Month, day.Day, hour, 0, 0, 0, day.Kind);
 	}
 
 	private static void OnPause()
